@@ -171,7 +171,13 @@ public class Scene
         enemyHealth.enemySpawner = spawner;
         enemyHealth.Ps1 = pistol;
         enemyHealth.Ps2 = shotgun;
-        enemy.AddComponent<StateManager>();
+        ChaseState chase = enemy.AddComponent<ChaseState>();
+        AttackState attack = enemy.AddComponent<AttackState>();
+        chase.attackState = attack;
+        chase.player = player.transform;
+        attack.chaseState = chase;
+        attack.playerHealth = health;
+        enemy.AddComponent<StateManager>().currentState = chase;
         return enemy;
     }
 

@@ -5,7 +5,7 @@ using Xunit;
 // One test a job, each through the example's scene.
 public class JobTests
 {
-    static string Hearts(int count) =>
+    internal static string Hearts(int count) =>
         string.Concat(Enumerable.Range(1, count).Select(i => "FHE".Single(s => Scene.Find($"Heart{i}{s}").activeSelf)));
 
     static EnemyHealth Enemy => Scene.Enemies.Single();
@@ -223,5 +223,41 @@ public class JobTests
         scene.dropdownWithPlaceholder.value = 2;
         scene.sample.OnButtonClick();
         Assert.Equal("Selected values:\n1 - 2", scene.sampleText.text);
+    }
+}
+
+public class EnemyStateTests
+{
+    [Fact]
+    public void EnemyWalksUpThenTakesHalfAHeartEachSecond()
+    {
+        var scene = new Scene();
+        scene.Wait(1f);
+        EnemyHealth enemy = Scene.Enemies.Single();
+        Assert.Equal(18, enemy.transform.position.z, 1);
+        scene.Wait(8.5f);
+        Assert.Equal(2, enemy.transform.position.z, 2);
+        Assert.IsType<AttackState>(enemy.GetComponent<StateManager>().currentState);
+        Assert.Equal(90, scene.health.CurrentHealth);
+        scene.Wait(1f);
+        Assert.Equal(80, scene.health.CurrentHealth);
+        Assert.Equal("FFFFE", JobTests.Hearts(5));
+    }
+
+    [Fact]
+    public void SpawnedEnemiesMoveThemselves()
+    {
+        var scene = new Scene();
+        scene.Frame();
+        Scene.Enemies.Single().health = 0;
+        scene.Frame();
+        EnemyHealth first = Scene.Enemies.Single();
+        scene.Wait(1f);
+        scene.spawner.OnEnemyDied();
+        EnemyHealth second = Scene.Enemies.Single(e => e != first);
+        scene.Wait(1f);
+        Assert.Equal(16, first.transform.position.z, 1);
+        Assert.Equal(18, second.transform.position.z, 1);
+        Assert.Equal(0, scene.spawner.enemyPrefab.transform.position.z);
     }
 }
