@@ -82,8 +82,7 @@ bool Run(string[] words)
 
 void Print()
 {
-    string hearts = string.Join(" ", Enumerable.Range(1, 7).Select(i =>
-        string.Concat("FHE".Where(s => Scene.Find($"Heart{i}{s}").activeSelf)).PadLeft(1, '-')));
+    string hearts = string.Join(" ", Enumerable.Range(1, 7).Select(Scene.Heart));
     Console.WriteLine($"  health {scene.health.CurrentHealth} hearts [{hearts}]{(scene.health.isDead ? " dead" : "")}, blind {(scene.startStim.blindsystem.activeSelf ? "shown" : "hidden")}");
     string weaponName = scene.weapons.Pistol.activeSelf ? "Pistol" : scene.weapons.AR.activeSelf ? "AR" : "none";
     string images = string.Join(" ", new[] { "PistolAmmoImage", "PistolBackupAmmoImage", "ARAmmoImage", "ARBackupAmmoImage" }.Where(n => Scene.Find(n).activeSelf));

@@ -213,6 +213,9 @@ public class Scene
 
     public static GameObject Find(string name) => Object.FindObjectsOfType<GameObject>(true).FirstOrDefault(o => o.name == name);
 
+    // The images that show for heart i: F full, H half, E empty, - none.
+    public static string Heart(int i) => string.Concat("FHE".Where(s => Find($"Heart{i}{s}").activeSelf)).PadLeft(1, '-');
+
     public static int Count(string name) => Object.FindObjectsOfType<GameObject>(false).Count(o => o.name == name);
 
     public static EnemyHealth[] Enemies => Object.FindObjectsOfType<EnemyHealth>(false);
@@ -242,23 +245,17 @@ public class Scene
     public void Click() => Frame(true);
 
     // The left button held for the seconds, pressed on the first frame.
-    public void Hold(float seconds)
+    public void Hold(float seconds) => Frames(seconds, true);
+
+    public void Wait(float seconds) => Frames(seconds, false);
+
+    void Frames(float seconds, bool hold)
     {
-        for (int frame = 0; frame < Frames(seconds); frame++)
+        for (int frame = 0; frame < (int)System.Math.Round(seconds / FrameLength); frame++)
         {
-            Frame(frame == 0, true);
+            Frame(hold && frame == 0, hold);
         }
     }
-
-    public void Wait(float seconds)
-    {
-        for (int frame = 0; frame < Frames(seconds); frame++)
-        {
-            Frame();
-        }
-    }
-
-    static int Frames(float seconds) => (int)System.Math.Round(seconds / FrameLength);
 
     // The player touches the starting stim pack, while it is there.
     public void Pickup()

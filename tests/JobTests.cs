@@ -5,8 +5,7 @@ using Xunit;
 // One test a job, each through the example's scene.
 public class JobTests
 {
-    internal static string Hearts(int count) =>
-        string.Concat(Enumerable.Range(1, count).Select(i => "FHE".Single(s => Scene.Find($"Heart{i}{s}").activeSelf)));
+    internal static string Hearts(int count) => string.Concat(Enumerable.Range(1, count).Select(Scene.Heart));
 
     static EnemyHealth Enemy => Scene.Enemies.Single();
 

@@ -27,6 +27,8 @@ namespace UnityEngine
         // Takes an object out of the scene: the host keeps it only to instantiate.
         public static void Prefab(GameObject obj) => scene.RemoveAll(o => obj.Hierarchy().Contains(o));
 
+        internal static void StopCoroutines(Component owner) => coroutines.RemoveAll(c => ReferenceEquals(c.owner, owner));
+
         internal static IEnumerable<T> Find<T>(bool includeInactive) where T : Object =>
             scene.Where(o => includeInactive || o.activeInHierarchy).SelectMany(o => o.components.Cast<Object>().Prepend(o)).OfType<T>();
 

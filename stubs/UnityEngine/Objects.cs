@@ -81,7 +81,7 @@ namespace UnityEngine
                 if (!value)
                 {
                     behaviour.enableSent = false;
-                    Engine.coroutines.RemoveAll(c => ReferenceEquals(c.owner, behaviour));
+                    Engine.StopCoroutines(behaviour);
                 }
                 else if (behaviour.Running && !behaviour.enableSent)
                 {
@@ -129,7 +129,7 @@ namespace UnityEngine
                 foreach (Component component in obj.components)
                 {
                     component.destroyed = true;
-                    Engine.coroutines.RemoveAll(c => ReferenceEquals(c.owner, component));
+                    Engine.StopCoroutines(component);
                 }
             }
             transform.parent = null;
