@@ -395,7 +395,7 @@ public class HealthManager : MonoBehaviour
     {
         Heart6Full.SetActive(false);
         Heart6Half.SetActive(false);
-        Heart6Empty.SetActive(false);
+        Heart6Empty.SetActive(true);
     }
 
     //7
@@ -415,6 +415,6 @@ public class HealthManager : MonoBehaviour
     {
         Heart7Full.SetActive(false);
         Heart7Half.SetActive(false);
-        Heart7Empty.SetActive(false);
+        Heart7Empty.SetActive(true);
     }
 }

@@ -38,6 +38,9 @@ public class PistolShoot : MonoBehaviour
 
     private void OnEnable()
     {
+        // Clears the flag left set when disabling stopped a running reload, which would otherwise
+        // block every later reload.
+        runningReload = false;
         // Initialize or refresh UI elements when the object is enabled
         bulletText.text = bullets.ToString();
         bulletBackupText.text = bulletBackup.ToString();

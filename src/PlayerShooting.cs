@@ -36,6 +36,13 @@ public class PlayerShooting : MonoBehaviour
     void Start()
     { 
     }
+
+    private void OnEnable()
+    {
+        // Clears the flag left set when disabling stopped a running reload, which would otherwise
+        // block every later reload.
+        runningReload = false;
+    }
     
 
     // Update is called once per frame

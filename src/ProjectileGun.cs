@@ -53,7 +53,7 @@ public class ProjectileGun : MonoBehaviour
             Collider projectileCollider = projectile.GetComponent<Collider>();
 
             projectileRigidbody.velocity = firePoint.forward * initialProjectileSpeed;
-            projectileRigidbody.AddForce(Vector3.forward * projectileLifetime);
+            projectileRigidbody.AddForce(firePoint.forward * projectileLifetime);
             // Each projectile is destroyed after projectileLifetime seconds unless destroyed
             // earlier.
             StartCoroutine(DestroyProjectileAfterTime(projectile, projectileLifetime));

@@ -27,6 +27,16 @@ public class JobTests
         scene.Frame();
         Assert.Equal(6, scene.pistol.bullets);
         Assert.Equal(6, scene.pistol.bulletBackup);
+
+        // A reload cut off by switching away can be started again.
+        scene.Click();
+        scene.Key("r");
+        scene.Key("2");
+        scene.Key("1");
+        scene.Key("r");
+        scene.Wait(1f);
+        Assert.Equal(6, scene.pistol.bullets);
+        Assert.Equal(0, scene.pistol.bulletBackup);
     }
 
     [Fact]
@@ -40,6 +50,14 @@ public class JobTests
         scene.Hold(0.14f);
         Assert.Equal(27, scene.rifle.bullets);
         Assert.Equal(40, Enemy.health);
+
+        scene.Key("r");
+        scene.Key("1");
+        scene.Key("2");
+        scene.Key("r");
+        scene.Wait(0.6f);
+        Assert.Equal(30, scene.rifle.bullets);
+        Assert.Equal(60, scene.rifle.bulletBackup);
     }
 
     [Fact]
