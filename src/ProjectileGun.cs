@@ -16,6 +16,13 @@ public class ProjectileGun : MonoBehaviour
 
     private bool isFiring = false;
 
+    private void OnEnable()
+    {
+        // Clears the flag left set when disabling stopped a burst, which would otherwise block
+        // every later shot.
+        isFiring = false;
+    }
+
     private void Update()
     {
         // Check if the fire button is pressed and not currently firing

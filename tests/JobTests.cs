@@ -103,6 +103,15 @@ public class JobTests
         scene.Key("esc");
         scene.Hold(1f);
         Assert.Equal(0, Scene.Count("Projectile"));
+
+        // Switching away mid-burst leaves the gun able to fire again.
+        scene.Key("esc");
+        scene.Wait(1f);
+        scene.Hold(0.1f);
+        scene.Key("1");
+        scene.Key("2");
+        scene.Hold(0.1f);
+        Assert.Equal(2, Scene.Count("Projectile"));
     }
 
     [Fact]
