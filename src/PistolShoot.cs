@@ -125,7 +125,7 @@ public class PistolShoot : MonoBehaviour
             RaycastHit hit;
             if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit, range))
             {
-                GameObject bulletParticle = Instantiate(particleObject, hit.point, Quaternion.identity);
+                Instantiate(particleObject, hit.point, Quaternion.identity);
 
                 if (hit.collider.tag == "Enemy")
                 {

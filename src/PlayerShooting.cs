@@ -113,7 +113,7 @@ public class PlayerShooting : MonoBehaviour
             if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit, range))
             {
                 Debug.Log(hit.collider.name);
-                GameObject bulletParticle = Instantiate(particleObject, hit.point, Quaternion.identity);
+                Instantiate(particleObject, hit.point, Quaternion.identity);
                 if (hit.collider.tag == "Enemy")
                 {
                     hit.collider.gameObject.GetComponent<EnemyHealth>().health -= 20; //dps

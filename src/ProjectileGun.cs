@@ -57,7 +57,6 @@ public class ProjectileGun : MonoBehaviour
             // Parented to BParent, so projectiles move with that object's transform.
             GameObject projectile = Instantiate(projectilePrefab, firePoint.position, gun.rotation, BParent.transform);
             Rigidbody projectileRigidbody = projectile.GetComponent<Rigidbody>();
-            Collider projectileCollider = projectile.GetComponent<Collider>();
 
             projectileRigidbody.velocity = firePoint.forward * initialProjectileSpeed;
             projectileRigidbody.AddForce(firePoint.forward * projectileLifetime);

@@ -136,7 +136,7 @@ public class ShotgunShooting : MonoBehaviour
             RaycastHit hit;
             if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit, range))
             {
-                GameObject bulletParticle = Instantiate(particleObject, hit.point, Quaternion.identity);
+                Instantiate(particleObject, hit.point, Quaternion.identity);
                 if (hit.collider.tag == "Enemy")
                 {
                     // 100 damage per hit, against 20 for the other weapons, and only a single ray
