@@ -47,11 +47,11 @@ public class EnemyHealth : MonoBehaviour
 
             // The integer Range(0, 2) yields 0 or 1, so each ammo bonus is an even pick: 5 or 6
             // for the pistol, and 2 or 4 for the shotgun.
-            int bullets1 = UnityEngine.Random.Range(0, 2) == 0 ? 5 : 6;
-            int bullets2 = UnityEngine.Random.Range(0, 2) == 0 ? 2 : 4;
+            int pistolBullets = UnityEngine.Random.Range(0, 2) == 0 ? 5 : 6;
+            int shotgunBullets = UnityEngine.Random.Range(0, 2) == 0 ? 2 : 4;
 
-            Ps1.bulletBackup = Ps1.bulletBackup + bullets1;
-            Ps2.bulletBackup = Ps2.bulletBackup + bullets2;
+            Ps1.bulletBackup += pistolBullets;
+            Ps2.bulletBackup += shotgunBullets;
             
             
 

@@ -129,7 +129,7 @@ public class ShotgunShooting : MonoBehaviour
 
             // Each shot uses two shells; with one bullet left the count goes to -1, and Reload
             // then leaves it at zero for its duration.
-            bullets--; bullets--;
+            bullets -= 2;
             ShootFX.Play();
             ps.Play();
             Bulletps.Play();
@@ -155,7 +155,7 @@ public class ShotgunShooting : MonoBehaviour
         
         
     }
-    private System.Collections.IEnumerator DelayedEjectShells()
+    private IEnumerator DelayedEjectShells()
     {
         yield return new WaitForSeconds(0.45f);
         EjectShells(); // Call the shell-eject logic
