@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The rules that the jobs rest on, through the example's scene.
+// Edge cases of reloading, weapon switching and the health cap, through the example's scene.
 public class RuleTests
 {
     [Fact]

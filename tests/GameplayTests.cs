@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job, each through the example's scene.
-public class JobTests
+// Each test plays one part of the game through the example's scene.
+public class GameplayTests
 {
     internal static string Hearts(int count) => string.Concat(Enumerable.Range(1, count).Select(Scene.Heart));
 
@@ -267,7 +267,7 @@ public class EnemyStateTests
         Assert.Equal(90, scene.health.CurrentHealth);
         scene.Wait(1f);
         Assert.Equal(80, scene.health.CurrentHealth);
-        Assert.Equal("FFFFE", JobTests.Hearts(5));
+        Assert.Equal("FFFFE", GameplayTests.Hearts(5));
     }
 
     [Fact]
